@@ -1,0 +1,247 @@
+namespace CreaEnvChecker
+{
+    partial class MainForm
+    {
+        /// <summary>
+        /// 必要なデザイナー変数です。
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+        private System.Windows.Forms.Button btnCheckVersion;
+        private System.Windows.Forms.GroupBox grpCheckVersion;
+        private System.Windows.Forms.Label lblCheckVersion;
+        private System.Windows.Forms.GroupBox grpDownload;
+        private System.Windows.Forms.Label lblDownload;
+        private System.Windows.Forms.Button btnDownload;
+        private System.Windows.Forms.CheckBox chkDownloaded;
+        private System.Windows.Forms.LinkLabel lnlDesignBackup;
+        private System.Windows.Forms.Label iblBackup;
+        private System.Windows.Forms.LinkLabel lnkXmDataBackup;
+        private System.Windows.Forms.Label label3;
+        private System.Windows.Forms.LinkLabel lnlMarkerBackup;
+        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.LinkLabel lnlMasterBackup;
+        private System.Windows.Forms.Label label1;
+
+        /// <summary>
+        /// 使用中のリソースをすべてクリーンアップします。
+        /// </summary>
+        /// <param name="disposing">マネージド リソースを破棄する場合は true を指定し、その他の場合は false を指定します。</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (this.components != null))
+            {
+                this.components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows フォーム デザイナーで生成されたコード
+
+        private void InitializeComponent()
+        {
+            this.btnCheckVersion = new System.Windows.Forms.Button();
+            this.grpCheckVersion = new System.Windows.Forms.GroupBox();
+            this.lblCheckVersion = new System.Windows.Forms.Label();
+            this.grpDownload = new System.Windows.Forms.GroupBox();
+            this.lnkXmDataBackup = new System.Windows.Forms.LinkLabel();
+            this.label3 = new System.Windows.Forms.Label();
+            this.lnlMarkerBackup = new System.Windows.Forms.LinkLabel();
+            this.label2 = new System.Windows.Forms.Label();
+            this.lnlMasterBackup = new System.Windows.Forms.LinkLabel();
+            this.label1 = new System.Windows.Forms.Label();
+            this.lnlDesignBackup = new System.Windows.Forms.LinkLabel();
+            this.iblBackup = new System.Windows.Forms.Label();
+            this.chkDownloaded = new System.Windows.Forms.CheckBox();
+            this.lblDownload = new System.Windows.Forms.Label();
+            this.btnDownload = new System.Windows.Forms.Button();
+            this.grpCheckVersion.SuspendLayout();
+            this.grpDownload.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // btnCheckVersion
+            // 
+            this.btnCheckVersion.Location = new System.Drawing.Point(380, 31);
+            this.btnCheckVersion.Name = "btnCheckVersion";
+            this.btnCheckVersion.Size = new System.Drawing.Size(75, 23);
+            this.btnCheckVersion.TabIndex = 0;
+            this.btnCheckVersion.Text = "チェックする";
+            this.btnCheckVersion.UseVisualStyleBackColor = true;
+            this.btnCheckVersion.Click += new System.EventHandler(this.btnCheck_Click);
+            // 
+            // grpCheckVersion
+            // 
+            this.grpCheckVersion.Controls.Add(this.lblCheckVersion);
+            this.grpCheckVersion.Controls.Add(this.btnCheckVersion);
+            this.grpCheckVersion.Location = new System.Drawing.Point(15, 12);
+            this.grpCheckVersion.Name = "grpCheckVersion";
+            this.grpCheckVersion.Size = new System.Drawing.Size(461, 82);
+            this.grpCheckVersion.TabIndex = 3;
+            this.grpCheckVersion.TabStop = false;
+            this.grpCheckVersion.Text = "バージョンチェック";
+            // 
+            // lblCheckVersion
+            // 
+            this.lblCheckVersion.AutoSize = true;
+            this.lblCheckVersion.Location = new System.Drawing.Point(7, 19);
+            this.lblCheckVersion.Name = "lblCheckVersion";
+            this.lblCheckVersion.Size = new System.Drawing.Size(331, 48);
+            this.lblCheckVersion.TabIndex = 0;
+            this.lblCheckVersion.Text = "SQL Server 2017未満の場合は Windows11に更新する前に\r\nSQL Server のバージョンアップが必要です。\r\n\r\n右のボタンをクリックして SQL Serve" +
+    "r のバージョンをチェックしてください。";
+            // 
+            // grpDownload
+            // 
+            this.grpDownload.Controls.Add(this.lnkXmDataBackup);
+            this.grpDownload.Controls.Add(this.label3);
+            this.grpDownload.Controls.Add(this.lnlMarkerBackup);
+            this.grpDownload.Controls.Add(this.label2);
+            this.grpDownload.Controls.Add(this.lnlMasterBackup);
+            this.grpDownload.Controls.Add(this.label1);
+            this.grpDownload.Controls.Add(this.lnlDesignBackup);
+            this.grpDownload.Controls.Add(this.iblBackup);
+            this.grpDownload.Controls.Add(this.chkDownloaded);
+            this.grpDownload.Controls.Add(this.lblDownload);
+            this.grpDownload.Controls.Add(this.btnDownload);
+            this.grpDownload.Enabled = false;
+            this.grpDownload.Location = new System.Drawing.Point(15, 100);
+            this.grpDownload.Name = "grpDownload";
+            this.grpDownload.Size = new System.Drawing.Size(461, 231);
+            this.grpDownload.TabIndex = 4;
+            this.grpDownload.TabStop = false;
+            this.grpDownload.Text = "SQL Server インストーラのダウンロード";
+            // 
+            // lnkXmDataBackup
+            // 
+            this.lnkXmDataBackup.AutoSize = true;
+            this.lnkXmDataBackup.Location = new System.Drawing.Point(152, 167);
+            this.lnkXmDataBackup.Name = "lnkXmDataBackup";
+            this.lnkXmDataBackup.Size = new System.Drawing.Size(224, 12);
+            this.lnkXmDataBackup.TabIndex = 9;
+            this.lnkXmDataBackup.TabStop = true;
+            this.lnkXmDataBackup.Text = "[動画マニュアル：XiForm全データのバックアップ]";
+            this.lnkXmDataBackup.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnkXmDataBackup_LinkClicked);
+            // 
+            // label3
+            // 
+            this.label3.AutoSize = true;
+            this.label3.Location = new System.Drawing.Point(21, 167);
+            this.label3.Name = "label3";
+            this.label3.Size = new System.Drawing.Size(87, 12);
+            this.label3.TabIndex = 8;
+            this.label3.Text = "・XiForm全データ";
+            // 
+            // lnlMarkerBackup
+            // 
+            this.lnlMarkerBackup.AutoSize = true;
+            this.lnlMarkerBackup.Location = new System.Drawing.Point(152, 143);
+            this.lnlMarkerBackup.Name = "lnlMarkerBackup";
+            this.lnlMarkerBackup.Size = new System.Drawing.Size(186, 12);
+            this.lnlMarkerBackup.TabIndex = 7;
+            this.lnlMarkerBackup.TabStop = true;
+            this.lnlMarkerBackup.Text = "[動画マニュアル：マーカーのバックアップ]";
+            this.lnlMarkerBackup.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnlMarkerBackup_LinkClicked);
+            // 
+            // label2
+            // 
+            this.label2.AutoSize = true;
+            this.label2.Location = new System.Drawing.Point(21, 143);
+            this.label2.Name = "label2";
+            this.label2.Size = new System.Drawing.Size(77, 12);
+            this.label2.TabIndex = 6;
+            this.label2.Text = "・マーカーデータ";
+            // 
+            // lnlMasterBackup
+            // 
+            this.lnlMasterBackup.AutoSize = true;
+            this.lnlMasterBackup.Location = new System.Drawing.Point(152, 120);
+            this.lnlMasterBackup.Name = "lnlMasterBackup";
+            this.lnlMasterBackup.Size = new System.Drawing.Size(184, 12);
+            this.lnlMasterBackup.TabIndex = 5;
+            this.lnlMasterBackup.TabStop = true;
+            this.lnlMasterBackup.Text = "[動画マニュアル：マスターのバックアップ]";
+            this.lnlMasterBackup.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnlMasterBackup_LinkClicked);
+            // 
+            // label1
+            // 
+            this.label1.AutoSize = true;
+            this.label1.Location = new System.Drawing.Point(21, 103);
+            this.label1.Name = "label1";
+            this.label1.Size = new System.Drawing.Size(293, 12);
+            this.label1.TabIndex = 4;
+            this.label1.Text = "・各種マスター（生地区分、パーツ名、グレーディングルール等）";
+            // 
+            // lnlDesignBackup
+            // 
+            this.lnlDesignBackup.AutoSize = true;
+            this.lnlDesignBackup.Location = new System.Drawing.Point(152, 76);
+            this.lnlDesignBackup.Name = "lnlDesignBackup";
+            this.lnlDesignBackup.Size = new System.Drawing.Size(200, 12);
+            this.lnlDesignBackup.TabIndex = 3;
+            this.lnlDesignBackup.TabStop = true;
+            this.lnlDesignBackup.Text = "[動画マニュアル：CADデータのバックアップ]";
+            this.lnlDesignBackup.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnlDesignBackup_LinkClicked);
+            // 
+            // iblBackup
+            // 
+            this.iblBackup.AutoSize = true;
+            this.iblBackup.Location = new System.Drawing.Point(7, 15);
+            this.iblBackup.Name = "iblBackup";
+            this.iblBackup.Size = new System.Drawing.Size(332, 48);
+            this.iblBackup.TabIndex = 2;
+            this.iblBackup.Text = "SQL Server のバージョンアップ前に必ずバックアップを取得してください。\r\nバックアップ手順がわからない場合は下記リンクを参照ください。\r\nまた、Windows Update を適用し、Wi" +
+    "ndows Updateの\r\n指示に従い、Windows 再起動を実施ください。";
+            // 
+            // chkDownloaded
+            // 
+            this.chkDownloaded.AutoSize = true;
+            this.chkDownloaded.Location = new System.Drawing.Point(209, 199);
+            this.chkDownloaded.Name = "chkDownloaded";
+            this.chkDownloaded.Size = new System.Drawing.Size(143, 16);
+            this.chkDownloaded.TabIndex = 1;
+            this.chkDownloaded.Text = "バックアップを取得しました";
+            this.chkDownloaded.UseVisualStyleBackColor = true;
+            this.chkDownloaded.CheckedChanged += new System.EventHandler(this.chkDownloaded_CheckedChanged);
+            // 
+            // lblDownload
+            // 
+            this.lblDownload.AutoSize = true;
+            this.lblDownload.Location = new System.Drawing.Point(21, 76);
+            this.lblDownload.Name = "lblDownload";
+            this.lblDownload.Size = new System.Drawing.Size(77, 12);
+            this.lblDownload.TabIndex = 0;
+            this.lblDownload.Text = "・デザインデータ";
+            // 
+            // btnDownload
+            // 
+            this.btnDownload.Enabled = false;
+            this.btnDownload.Location = new System.Drawing.Point(380, 195);
+            this.btnDownload.Name = "btnDownload";
+            this.btnDownload.Size = new System.Drawing.Size(75, 23);
+            this.btnDownload.TabIndex = 0;
+            this.btnDownload.Text = "ダウンロード";
+            this.btnDownload.UseVisualStyleBackColor = true;
+            this.btnDownload.Click += new System.EventHandler(this.btnDownload_Click);
+            // 
+            // MainForm
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(490, 341);
+            this.Controls.Add(this.grpDownload);
+            this.Controls.Add(this.grpCheckVersion);
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "MainForm";
+            this.ShowIcon = false;
+            this.Text = "データベースソフトバージョン確認ツール";
+            this.grpCheckVersion.ResumeLayout(false);
+            this.grpCheckVersion.PerformLayout();
+            this.grpDownload.ResumeLayout(false);
+            this.grpDownload.PerformLayout();
+            this.ResumeLayout(false);
+
+        }
+        #endregion
+
+    }
+}
