@@ -1,4 +1,5 @@
 // The program's jobs through MainForm, as Program joins it.
+// The SQL Server cases need the stand-in stubs/sqlserver.py running with stubs/sqlserver.json (tests/run.sh starts it).
 using System;
 using System.IO;
 using System.Linq;
@@ -92,6 +93,15 @@ namespace CreaDbVersionChecker.Tests
         [TestCase("", "チェック結果：タイプ４", null, TestName = "Check_NothingRunning_Type4")]
         [TestCase("OracleServiceORCL Running\nOracleServiceXM01 Running\nMSSQL$STD2017 Stopped",
             "チェック結果：タイプ５", "インスタンス名：STD2017が実行中ではありません。", TestName = "Check_OracleOnly_Type5")]
+        [TestCase("MSSQL$STD2017 Running", "チェック結果：タイプ１",
+            "Microsoft SQL Server 2017 (RTM) - 14.0.1000.169 (X64) ", TestName = "Check_Sql2017_Type1")]
+        [TestCase("MSSQL$EXPRESS2016 Running", "チェック結果：タイプ２",
+            "Express Edition (64-bit) on Windows 10 Pro 10.0 <X64> (Build 19045: )", TestName = "Check_Express2016_Type2")]
+        [TestCase("MSSQL$STD2016 Running", "チェック結果：タイプ３", "select @@version の実行結果", TestName = "Check_Standard2016_Type3")]
+        [TestCase("MSSQL$EXPRESS2016 Running\nOracleServiceACS01 Running", "チェック結果：タイプ６",
+            "OracleServiceACS01 サービスが実行中です。", TestName = "Check_SqlAndOracle_Type6")]
+        [TestCase("MSSQL$OTHERPW Running", "チェック結果：タイプEx\r\nLogin failed for user 'sa'.",
+            "Login failed for user 'sa'.", TestName = "Check_WrongPassword_Error")]
         public void Check_ShowsResultOfServiceList(string services, string expected, string logLine)
         {
             string servicesFile = Path.Combine(directory, "services.txt");
@@ -104,9 +114,9 @@ namespace CreaDbVersionChecker.Tests
 
                 string[] dialog = ClickAndReadDialog(check);
 
-                Assert.AreEqual("チェック結果", dialog[0]);
+                Assert.AreEqual(expected.Contains("Ex") ? "バージョンチェック中にエラーが発生しました。" : "チェック結果", dialog[0]);
                 StringAssert.StartsWith(expected, dialog[1]);
-                Assert.IsFalse(Find<GroupBox>(form, "grpDownload").Enabled);
+                Assert.AreEqual(expected.EndsWith("２"), Find<GroupBox>(form, "grpDownload").Enabled);
                 Assert.Contains("実行中の データベースサービスを確認します。", Log());
                 if (logLine != null) Assert.Contains(logLine, Log());
             }
