@@ -110,8 +110,13 @@ class TdsHandler(socketserver.BaseRequestHandler):
                 return
 
 
+def version_parts(version):
+    """Major, minor and build numbers of a version such as 14.0.1000.169."""
+    return (int(part) for part in version.split(".")[:3])
+
+
 def prelogin_reply(version):
-    major, minor, build = (int(part) for part in version.split(".")[:3])
+    major, minor, build = version_parts(version)
     options = [(0x00, struct.pack(">BBHH", major, minor, build, 0)),  # VERSION
                (0x01, b"\x02"),  # ENCRYPTION: not supported
                (0x02, b"\x00"),  # INSTOPT
@@ -135,7 +140,7 @@ def read_login7(data):
 
 
 def login_ack(inst, name, packet_size):
-    major, minor, build = (int(part) for part in inst["version"].split(".")[:3])
+    major, minor, build = version_parts(inst["version"])
     envchanges = (token(0xE3, b"\x01" + b_varchar("master") + b_varchar("master"))
                   + token(0xE3, b"\x07\x05" + JAPANESE_CI_AS + b"\x00")
                   + token(0xE3, b"\x04" + b_varchar(str(packet_size)) + b_varchar(str(packet_size))))
