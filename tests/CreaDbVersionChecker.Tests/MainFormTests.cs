@@ -121,5 +121,37 @@ namespace CreaDbVersionChecker.Tests
                 if (logLine != null) Assert.Contains(logLine, Log());
             }
         }
+
+        [Test]
+        public void BackupCheckbox_GatesDownloadButton()
+        {
+            using (var form = new MainForm())
+            {
+                form.Show();
+                Find<GroupBox>(form, "grpDownload").Enabled = true;
+                CheckBox backup = Find<CheckBox>(form, "chkDownloaded");
+                Button download = Find<Button>(form, "btnDownload");
+
+                backup.Checked = true;
+                Assert.IsTrue(download.Enabled);
+                backup.Checked = false;
+                Assert.IsFalse(download.Enabled);
+            }
+        }
+
+        // Mono never hands the address to a URL handler, so Process.Start throws after the log line.
+        [Test]
+        public void Download_LogsAddressAndStartsIt()
+        {
+            using (var form = new MainForm())
+            {
+                form.Show();
+                Find<GroupBox>(form, "grpDownload").Enabled = true;
+                Find<CheckBox>(form, "chkDownloaded").Checked = true;
+
+                Assert.Throws<System.ComponentModel.Win32Exception>(() => Find<Button>(form, "btnDownload").PerformClick());
+                Assert.AreEqual("https://downloads.example/shared/download/SQLEXPRADV_x64_JPN.exeをダウンロードします。", Log().Last());
+            }
+        }
     }
 }
