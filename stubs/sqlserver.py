@@ -19,6 +19,7 @@ import sys
 import threading
 
 HOST = "127.0.0.1"
+MACHINE = socket.gethostname().upper()  # the server name both SSRP and TDS report
 TDS_VERSION = b"\x74\x00\x00\x04"  # TDS 7.4, as LOGINACK carries it
 JAPANESE_CI_AS = b"\x11\x04\xd0\x00\x00"  # collation: LCID 0x411, CI_AS, no sort id
 
@@ -83,7 +84,7 @@ class TdsHandler(socketserver.BaseRequestHandler):
 
     def handle(self):
         inst = self.server.instance
-        name = "%s\\%s" % (socket.gethostname().upper(), inst["name"])
+        name = "%s\\%s" % (MACHINE, inst["name"])
         logged_in = False
         while True:
             kind, data = self.read_message()
@@ -170,7 +171,7 @@ def browser(instances):
         for inst in instances:
             if inst["name"].lower() == wanted:
                 text = "ServerName;%s;InstanceName;%s;IsClustered;No;Version;%s;tcp;%d;;" % (
-                    socket.gethostname().upper(), inst["name"], inst["version"], inst["port"])
+                    MACHINE, inst["name"], inst["version"], inst["port"])
                 sock.sendto(b"\x05" + struct.pack("<H", len(text)) + text.encode("ascii"), peer)
 
 
