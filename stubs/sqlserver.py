@@ -3,7 +3,8 @@
 
 It answers what the version check (MainForm.btnCheck_Click) asks of a local named instance,
 on 127.0.0.1 only:
-- SQL Server Browser (SSRP, UDP 1434): the TCP port of an instance asked for by name.
+- SQL Server Browser (SSRP, UDP 1434): the TCP port of a named instance asked for by name.
+  The instance MSSQLSERVER is the default one, reached on its own port (1433).
 - TDS on each instance's port: PRELOGIN (no encryption), LOGIN7 (only sa with the instance's
   password gets in; anything else is a login failure), and the batch `select @@version`, answered
   with one nvarchar row in SQL Server's layout. Any other SQL gets an error.
@@ -169,7 +170,8 @@ def browser(instances):
             continue
         wanted = data[1:].split(b"\x00")[0].decode("ascii", "replace").lower()
         for inst in instances:
-            if inst["name"].lower() == wanted:
+            # The default instance (MSSQLSERVER) is reached on its port alone: the Browser names none.
+            if inst["name"].lower() == wanted and wanted != "mssqlserver":
                 text = "ServerName;%s;InstanceName;%s;IsClustered;No;Version;%s;tcp;%d;;" % (
                     MACHINE, inst["name"], inst["version"], inst["port"])
                 sock.sendto(b"\x05" + struct.pack("<H", len(text)) + text.encode("ascii"), peer)
