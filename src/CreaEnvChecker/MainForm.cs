@@ -7,6 +7,7 @@
  * download button. Each step is appended to a text log through WriteLog.
  */
 using System;
+using System.Configuration;
 using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
@@ -55,8 +56,9 @@ namespace CreaEnvChecker
 
             foreach (ServiceController service in ServiceController.GetServices())
             {
-                // Any service whose name contains MSSQL is treated as an instance.
-                if (service.ServiceName.Contains("MSSQL"))
+                // Only the default instance's service MSSQLSERVER and the named instances' MSSQL$...
+                // are database instances; other MSSQL services such as MSSQLFDLauncher are not.
+                if (service.ServiceName == "MSSQLSERVER" || service.ServiceName.StartsWith("MSSQL$"))
                 {
                     // The instance name is the text after the first '$', so MSSQL$SQLEXPRESS gives
                     // SQLEXPRESS. MSSQLSERVER has no '$', so IndexOf returns -1, the +1 makes it
@@ -70,13 +72,15 @@ namespace CreaEnvChecker
                         this.WriteLog("インスタンス名：" + instance + "が実行中です。");
 
                         SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder();
-                        // The dot means the local machine, so this connects to the named instance
-                        // on this server with SQL Server authentication as sa against master.
-                        builder.DataSource = @".\" + instance;
+                        // The dot means the local machine, so this connects to the named instance,
+                        // or to the default instance for MSSQLSERVER, on this server with SQL Server
+                        // authentication as sa against master. The sa password is the SaPassword
+                        // setting in the exe's config file.
+                        builder.DataSource = service.ServiceName == "MSSQLSERVER" ? "." : @".\" + instance;
                         builder.IntegratedSecurity = false;
                         builder.InitialCatalog = "master";
                         builder.UserID = "sa";
-                        builder.Password = "YOUR_SA_PASSWORD";
+                        builder.Password = ConfigurationManager.AppSettings["SaPassword"];
                         string connectionString = builder.ConnectionString;
 
                         using (SqlConnection connection = new SqlConnection(connectionString))

@@ -100,6 +100,9 @@ namespace CreaDbVersionChecker.Tests
         [TestCase("MSSQL$STD2016 Running", "チェック結果：タイプ３", "select @@version の実行結果", TestName = "Check_Standard2016_Type3")]
         [TestCase("MSSQL$EXPRESS2016 Running\nOracleServiceACS01 Running", "チェック結果：タイプ６",
             "OracleServiceACS01 サービスが実行中です。", TestName = "Check_SqlAndOracle_Type6")]
+        [TestCase("MSSQLSERVER Running", "チェック結果：タイプ１",
+            "Microsoft SQL Server 2019 (RTM) - 15.0.2000.5 (X64) ", TestName = "Check_DefaultInstance_Type1")]
+        [TestCase("MSSQLFDLauncher Running\nMSSQL$EXPRESS2016 Running", "チェック結果：タイプ２", null, TestName = "Check_OtherMssqlService_NotAnInstance")]
         [TestCase("MSSQL$OTHERPW Running", "チェック結果：タイプEx\r\nLogin failed for user 'sa'.",
             "Login failed for user 'sa'.", TestName = "Check_WrongPassword_Error")]
         public void Check_ShowsResultOfServiceList(string services, string expected, string logLine)
