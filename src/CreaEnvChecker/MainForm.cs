@@ -45,9 +45,9 @@ namespace CreaEnvChecker
             // isExpress ends false if any instance's edition line lacks Express.
             bool isNotExpress = true;
             bool isExpress = true;
-            // found_insntance and oracle_available only ever turn true, while errMessage keeps
+            // found_instance and oracle_available only ever turn true, while errMessage keeps
             // only the text of the last failure.
-            bool found_insntance = false;
+            bool found_instance = false;
             bool oracle_available = false;
             bool isErr = false;
             string errMessage = string.Empty;
@@ -113,7 +113,7 @@ namespace CreaEnvChecker
                                 // Set before parsing, so an instance that connects but fails to
                                 // parse counts as found and also sets isErr; the error result
                                 // takes priority anyway.
-                                found_insntance = true;
+                                found_instance = true;
                                 // Takes the text up to the first dot, then the part after ' - '.
                                 // Example: 'Microsoft SQL Server 2014 ... - 12.0.6024.0 (X64)'
                                 // becomes '... - 12', then 12; since 12 <= 13, isNotExpress is
@@ -216,7 +216,7 @@ namespace CreaEnvChecker
                     , "バージョンチェック中にエラーが発生しました。");
                 return;
             }
-            else if (found_insntance)
+            else if (found_instance)
             {
                 //タイプ6
                 if (oracle_available)
