@@ -41,9 +41,9 @@ namespace CreaEnvChecker
             this.btnCheckVersion.Enabled = false;
 
             // Both flags start true and are only ever cleared, so one instance is enough to clear
-            // each. isNotExpress ends false if any instance reports major version 13 or lower.
+            // each. isNewVersion ends false if any instance reports major version 13 or lower.
             // isExpress ends false if any instance's edition line lacks Express.
-            bool isNotExpress = true;
+            bool isNewVersion = true;
             bool isExpress = true;
             // found_instance and oracle_available only ever turn true, while errMessage keeps
             // only the text of the last failure.
@@ -116,11 +116,11 @@ namespace CreaEnvChecker
                                 found_instance = true;
                                 // Takes the text up to the first dot, then the part after ' - '.
                                 // Example: 'Microsoft SQL Server 2014 ... - 12.0.6024.0 (X64)'
-                                // becomes '... - 12', then 12; since 12 <= 13, isNotExpress is
+                                // becomes '... - 12', then 12; since 12 <= 13, isNewVersion is
                                 // cleared. A line with version 14 leaves it true.
                                 if (int.Parse(versionAndEdition[0].Substring(0, versionAndEdition[0].IndexOf(".")).Split(new string[] { " - " }, StringSplitOptions.None)[1]) <= 13)
                                 {
-                                    isNotExpress = false;
+                                    isNewVersion = false;
                                 }
                                 // Throws if the split gave fewer than four lines, and the catch
                                 // records that as an error.
@@ -231,9 +231,9 @@ namespace CreaEnvChecker
                 }
 
                 //タイプ1
-                else if (isNotExpress)
+                else if (isNewVersion)
                 {
-                    // isNotExpress still being true means no connected instance reported version
+                    // isNewVersion still being true means no connected instance reported version
                     // 13 or lower, so no upgrade is reported.
                     MessageBox.Show(this, "チェック結果：タイプ１" +
                         "\r\nSQL Server のバージョンアップの必要はありません。"
