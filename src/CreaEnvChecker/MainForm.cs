@@ -81,9 +81,8 @@ namespace CreaEnvChecker
                         builder.InitialCatalog = "master";
                         builder.UserID = "sa";
                         builder.Password = ConfigurationManager.AppSettings["SaPassword"];
-                        string connectionString = builder.ConnectionString;
 
-                        using (SqlConnection connection = new SqlConnection(connectionString))
+                        using (SqlConnection connection = new SqlConnection(builder.ConnectionString))
                         using (SqlCommand command = connection.CreateCommand())
                         {
                             // Starts as four null slots; if the query returns no row they stay
