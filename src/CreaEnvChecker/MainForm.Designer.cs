@@ -14,7 +14,7 @@ namespace CreaEnvChecker
         private System.Windows.Forms.Button btnDownload;
         private System.Windows.Forms.CheckBox chkDownloaded;
         private System.Windows.Forms.LinkLabel lnlDesignBackup;
-        private System.Windows.Forms.Label iblBackup;
+        private System.Windows.Forms.Label lblBackup;
         private System.Windows.Forms.LinkLabel lnkXmDataBackup;
         private System.Windows.Forms.Label label3;
         private System.Windows.Forms.LinkLabel lnlMarkerBackup;
@@ -50,7 +50,7 @@ namespace CreaEnvChecker
             this.lnlMasterBackup = new System.Windows.Forms.LinkLabel();
             this.label1 = new System.Windows.Forms.Label();
             this.lnlDesignBackup = new System.Windows.Forms.LinkLabel();
-            this.iblBackup = new System.Windows.Forms.Label();
+            this.lblBackup = new System.Windows.Forms.Label();
             this.chkDownloaded = new System.Windows.Forms.CheckBox();
             this.lblDownload = new System.Windows.Forms.Label();
             this.btnDownload = new System.Windows.Forms.Button();
@@ -98,7 +98,7 @@ namespace CreaEnvChecker
             this.grpDownload.Controls.Add(this.lnlMasterBackup);
             this.grpDownload.Controls.Add(this.label1);
             this.grpDownload.Controls.Add(this.lnlDesignBackup);
-            this.grpDownload.Controls.Add(this.iblBackup);
+            this.grpDownload.Controls.Add(this.lblBackup);
             this.grpDownload.Controls.Add(this.chkDownloaded);
             this.grpDownload.Controls.Add(this.lblDownload);
             this.grpDownload.Controls.Add(this.btnDownload);
@@ -181,14 +181,14 @@ namespace CreaEnvChecker
             this.lnlDesignBackup.Text = "[動画マニュアル：CADデータのバックアップ]";
             this.lnlDesignBackup.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnlDesignBackup_LinkClicked);
             // 
-            // iblBackup
+            // lblBackup
             // 
-            this.iblBackup.AutoSize = true;
-            this.iblBackup.Location = new System.Drawing.Point(7, 15);
-            this.iblBackup.Name = "iblBackup";
-            this.iblBackup.Size = new System.Drawing.Size(332, 48);
-            this.iblBackup.TabIndex = 2;
-            this.iblBackup.Text = "SQL Server のバージョンアップ前に必ずバックアップを取得してください。\r\nバックアップ手順がわからない場合は下記リンクを参照ください。\r\nまた、Windows Update を適用し、Wi" +
+            this.lblBackup.AutoSize = true;
+            this.lblBackup.Location = new System.Drawing.Point(7, 15);
+            this.lblBackup.Name = "lblBackup";
+            this.lblBackup.Size = new System.Drawing.Size(332, 48);
+            this.lblBackup.TabIndex = 2;
+            this.lblBackup.Text = "SQL Server のバージョンアップ前に必ずバックアップを取得してください。\r\nバックアップ手順がわからない場合は下記リンクを参照ください。\r\nまた、Windows Update を適用し、Wi" +
     "ndows Updateの\r\n指示に従い、Windows 再起動を実施ください。";
             // 
             // chkDownloaded
