@@ -13,13 +13,13 @@ namespace CreaEnvChecker
         private System.Windows.Forms.Label lblDownload;
         private System.Windows.Forms.Button btnDownload;
         private System.Windows.Forms.CheckBox chkDownloaded;
-        private System.Windows.Forms.LinkLabel lnlDesignBackup;
+        private System.Windows.Forms.LinkLabel lnkDesignBackup;
         private System.Windows.Forms.Label lblBackup;
         private System.Windows.Forms.LinkLabel lnkXmDataBackup;
         private System.Windows.Forms.Label label3;
-        private System.Windows.Forms.LinkLabel lnlMarkerBackup;
+        private System.Windows.Forms.LinkLabel lnkMarkerBackup;
         private System.Windows.Forms.Label label2;
-        private System.Windows.Forms.LinkLabel lnlMasterBackup;
+        private System.Windows.Forms.LinkLabel lnkMasterBackup;
         private System.Windows.Forms.Label label1;
 
         /// <summary>
@@ -45,11 +45,11 @@ namespace CreaEnvChecker
             this.grpDownload = new System.Windows.Forms.GroupBox();
             this.lnkXmDataBackup = new System.Windows.Forms.LinkLabel();
             this.label3 = new System.Windows.Forms.Label();
-            this.lnlMarkerBackup = new System.Windows.Forms.LinkLabel();
+            this.lnkMarkerBackup = new System.Windows.Forms.LinkLabel();
             this.label2 = new System.Windows.Forms.Label();
-            this.lnlMasterBackup = new System.Windows.Forms.LinkLabel();
+            this.lnkMasterBackup = new System.Windows.Forms.LinkLabel();
             this.label1 = new System.Windows.Forms.Label();
-            this.lnlDesignBackup = new System.Windows.Forms.LinkLabel();
+            this.lnkDesignBackup = new System.Windows.Forms.LinkLabel();
             this.lblBackup = new System.Windows.Forms.Label();
             this.chkDownloaded = new System.Windows.Forms.CheckBox();
             this.lblDownload = new System.Windows.Forms.Label();
@@ -93,11 +93,11 @@ namespace CreaEnvChecker
             // 
             this.grpDownload.Controls.Add(this.lnkXmDataBackup);
             this.grpDownload.Controls.Add(this.label3);
-            this.grpDownload.Controls.Add(this.lnlMarkerBackup);
+            this.grpDownload.Controls.Add(this.lnkMarkerBackup);
             this.grpDownload.Controls.Add(this.label2);
-            this.grpDownload.Controls.Add(this.lnlMasterBackup);
+            this.grpDownload.Controls.Add(this.lnkMasterBackup);
             this.grpDownload.Controls.Add(this.label1);
-            this.grpDownload.Controls.Add(this.lnlDesignBackup);
+            this.grpDownload.Controls.Add(this.lnkDesignBackup);
             this.grpDownload.Controls.Add(this.lblBackup);
             this.grpDownload.Controls.Add(this.chkDownloaded);
             this.grpDownload.Controls.Add(this.lblDownload);
@@ -130,16 +130,16 @@ namespace CreaEnvChecker
             this.label3.TabIndex = 8;
             this.label3.Text = "・XiForm全データ";
             // 
-            // lnlMarkerBackup
+            // lnkMarkerBackup
             // 
-            this.lnlMarkerBackup.AutoSize = true;
-            this.lnlMarkerBackup.Location = new System.Drawing.Point(152, 143);
-            this.lnlMarkerBackup.Name = "lnlMarkerBackup";
-            this.lnlMarkerBackup.Size = new System.Drawing.Size(186, 12);
-            this.lnlMarkerBackup.TabIndex = 7;
-            this.lnlMarkerBackup.TabStop = true;
-            this.lnlMarkerBackup.Text = "[動画マニュアル：マーカーのバックアップ]";
-            this.lnlMarkerBackup.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnlMarkerBackup_LinkClicked);
+            this.lnkMarkerBackup.AutoSize = true;
+            this.lnkMarkerBackup.Location = new System.Drawing.Point(152, 143);
+            this.lnkMarkerBackup.Name = "lnkMarkerBackup";
+            this.lnkMarkerBackup.Size = new System.Drawing.Size(186, 12);
+            this.lnkMarkerBackup.TabIndex = 7;
+            this.lnkMarkerBackup.TabStop = true;
+            this.lnkMarkerBackup.Text = "[動画マニュアル：マーカーのバックアップ]";
+            this.lnkMarkerBackup.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnkMarkerBackup_LinkClicked);
             // 
             // label2
             // 
@@ -150,16 +150,16 @@ namespace CreaEnvChecker
             this.label2.TabIndex = 6;
             this.label2.Text = "・マーカーデータ";
             // 
-            // lnlMasterBackup
+            // lnkMasterBackup
             // 
-            this.lnlMasterBackup.AutoSize = true;
-            this.lnlMasterBackup.Location = new System.Drawing.Point(152, 120);
-            this.lnlMasterBackup.Name = "lnlMasterBackup";
-            this.lnlMasterBackup.Size = new System.Drawing.Size(184, 12);
-            this.lnlMasterBackup.TabIndex = 5;
-            this.lnlMasterBackup.TabStop = true;
-            this.lnlMasterBackup.Text = "[動画マニュアル：マスターのバックアップ]";
-            this.lnlMasterBackup.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnlMasterBackup_LinkClicked);
+            this.lnkMasterBackup.AutoSize = true;
+            this.lnkMasterBackup.Location = new System.Drawing.Point(152, 120);
+            this.lnkMasterBackup.Name = "lnkMasterBackup";
+            this.lnkMasterBackup.Size = new System.Drawing.Size(184, 12);
+            this.lnkMasterBackup.TabIndex = 5;
+            this.lnkMasterBackup.TabStop = true;
+            this.lnkMasterBackup.Text = "[動画マニュアル：マスターのバックアップ]";
+            this.lnkMasterBackup.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnkMasterBackup_LinkClicked);
             // 
             // label1
             // 
@@ -170,16 +170,16 @@ namespace CreaEnvChecker
             this.label1.TabIndex = 4;
             this.label1.Text = "・各種マスター（生地区分、パーツ名、グレーディングルール等）";
             // 
-            // lnlDesignBackup
+            // lnkDesignBackup
             // 
-            this.lnlDesignBackup.AutoSize = true;
-            this.lnlDesignBackup.Location = new System.Drawing.Point(152, 76);
-            this.lnlDesignBackup.Name = "lnlDesignBackup";
-            this.lnlDesignBackup.Size = new System.Drawing.Size(200, 12);
-            this.lnlDesignBackup.TabIndex = 3;
-            this.lnlDesignBackup.TabStop = true;
-            this.lnlDesignBackup.Text = "[動画マニュアル：CADデータのバックアップ]";
-            this.lnlDesignBackup.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnlDesignBackup_LinkClicked);
+            this.lnkDesignBackup.AutoSize = true;
+            this.lnkDesignBackup.Location = new System.Drawing.Point(152, 76);
+            this.lnkDesignBackup.Name = "lnkDesignBackup";
+            this.lnkDesignBackup.Size = new System.Drawing.Size(200, 12);
+            this.lnkDesignBackup.TabIndex = 3;
+            this.lnkDesignBackup.TabStop = true;
+            this.lnkDesignBackup.Text = "[動画マニュアル：CADデータのバックアップ]";
+            this.lnkDesignBackup.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnkDesignBackup_LinkClicked);
             // 
             // lblBackup
             // 

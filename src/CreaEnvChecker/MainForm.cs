@@ -325,7 +325,7 @@ namespace CreaEnvChecker
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void lnlDesignBackup_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void lnkDesignBackup_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             // Opens its tutorial video through the shell; the other link handlers differ from this
             // one only in the address.
@@ -343,7 +343,7 @@ namespace CreaEnvChecker
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void lnlMasterBackup_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void lnkMasterBackup_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             ProcessStartInfo url = new ProcessStartInfo
             {
@@ -359,7 +359,7 @@ namespace CreaEnvChecker
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void lnlMarkerBackup_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void lnkMarkerBackup_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             ProcessStartInfo url = new ProcessStartInfo
             {
@@ -391,7 +391,7 @@ namespace CreaEnvChecker
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void lnlLayoutBackup_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void lnkLayoutBackup_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             ProcessStartInfo url = new ProcessStartInfo
             {
