@@ -12,7 +12,7 @@ namespace CreaEnvChecker
         private System.Windows.Forms.GroupBox grpDownload;
         private System.Windows.Forms.Label lblDownload;
         private System.Windows.Forms.Button btnDownload;
-        private System.Windows.Forms.CheckBox chkDownloaded;
+        private System.Windows.Forms.CheckBox chkBackedUp;
         private System.Windows.Forms.LinkLabel lnkDesignBackup;
         private System.Windows.Forms.Label lblBackup;
         private System.Windows.Forms.LinkLabel lnkXmDataBackup;
@@ -51,7 +51,7 @@ namespace CreaEnvChecker
             this.label1 = new System.Windows.Forms.Label();
             this.lnkDesignBackup = new System.Windows.Forms.LinkLabel();
             this.lblBackup = new System.Windows.Forms.Label();
-            this.chkDownloaded = new System.Windows.Forms.CheckBox();
+            this.chkBackedUp = new System.Windows.Forms.CheckBox();
             this.lblDownload = new System.Windows.Forms.Label();
             this.btnDownload = new System.Windows.Forms.Button();
             this.grpCheckVersion.SuspendLayout();
@@ -99,7 +99,7 @@ namespace CreaEnvChecker
             this.grpDownload.Controls.Add(this.label1);
             this.grpDownload.Controls.Add(this.lnkDesignBackup);
             this.grpDownload.Controls.Add(this.lblBackup);
-            this.grpDownload.Controls.Add(this.chkDownloaded);
+            this.grpDownload.Controls.Add(this.chkBackedUp);
             this.grpDownload.Controls.Add(this.lblDownload);
             this.grpDownload.Controls.Add(this.btnDownload);
             this.grpDownload.Enabled = false;
@@ -191,16 +191,16 @@ namespace CreaEnvChecker
             this.lblBackup.Text = "SQL Server のバージョンアップ前に必ずバックアップを取得してください。\r\nバックアップ手順がわからない場合は下記リンクを参照ください。\r\nまた、Windows Update を適用し、Wi" +
     "ndows Updateの\r\n指示に従い、Windows 再起動を実施ください。";
             // 
-            // chkDownloaded
+            // chkBackedUp
             // 
-            this.chkDownloaded.AutoSize = true;
-            this.chkDownloaded.Location = new System.Drawing.Point(209, 199);
-            this.chkDownloaded.Name = "chkDownloaded";
-            this.chkDownloaded.Size = new System.Drawing.Size(143, 16);
-            this.chkDownloaded.TabIndex = 1;
-            this.chkDownloaded.Text = "バックアップを取得しました";
-            this.chkDownloaded.UseVisualStyleBackColor = true;
-            this.chkDownloaded.CheckedChanged += new System.EventHandler(this.chkDownloaded_CheckedChanged);
+            this.chkBackedUp.AutoSize = true;
+            this.chkBackedUp.Location = new System.Drawing.Point(209, 199);
+            this.chkBackedUp.Name = "chkBackedUp";
+            this.chkBackedUp.Size = new System.Drawing.Size(143, 16);
+            this.chkBackedUp.TabIndex = 1;
+            this.chkBackedUp.Text = "バックアップを取得しました";
+            this.chkBackedUp.UseVisualStyleBackColor = true;
+            this.chkBackedUp.CheckedChanged += new System.EventHandler(this.chkBackedUp_CheckedChanged);
             // 
             // lblDownload
             // 

@@ -313,11 +313,11 @@ namespace CreaEnvChecker
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void chkDownloaded_CheckedChanged(object sender, EventArgs e)
+        private void chkBackedUp_CheckedChanged(object sender, EventArgs e)
         {
             // Ticking the backup confirmation enables the download button, and unticking it
             // disables the button again.
-            this.btnDownload.Enabled = this.chkDownloaded.Checked;
+            this.btnDownload.Enabled = this.chkBackedUp.Checked;
         }
 
         /// <summary>

@@ -132,7 +132,7 @@ namespace CreaDbVersionChecker.Tests
             {
                 form.Show();
                 Find<GroupBox>(form, "grpDownload").Enabled = true;
-                CheckBox backup = Find<CheckBox>(form, "chkDownloaded");
+                CheckBox backup = Find<CheckBox>(form, "chkBackedUp");
                 Button download = Find<Button>(form, "btnDownload");
 
                 backup.Checked = true;
@@ -150,7 +150,7 @@ namespace CreaDbVersionChecker.Tests
             {
                 form.Show();
                 Find<GroupBox>(form, "grpDownload").Enabled = true;
-                Find<CheckBox>(form, "chkDownloaded").Checked = true;
+                Find<CheckBox>(form, "chkBackedUp").Checked = true;
 
                 Assert.Throws<System.ComponentModel.Win32Exception>(() => Find<Button>(form, "btnDownload").PerformClick());
                 Assert.AreEqual("https://downloads.example/shared/download/SQLEXPRADV_x64_JPN.exeをダウンロードします。", Log().Last());
