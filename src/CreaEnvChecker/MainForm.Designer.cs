@@ -10,7 +10,7 @@ namespace CreaEnvChecker
         private System.Windows.Forms.GroupBox grpCheckVersion;
         private System.Windows.Forms.Label lblCheckVersion;
         private System.Windows.Forms.GroupBox grpDownload;
-        private System.Windows.Forms.Label lblDownload;
+        private System.Windows.Forms.Label lblDesignData;
         private System.Windows.Forms.Button btnDownload;
         private System.Windows.Forms.CheckBox chkBackedUp;
         private System.Windows.Forms.LinkLabel lnkDesignBackup;
@@ -52,7 +52,7 @@ namespace CreaEnvChecker
             this.lnkDesignBackup = new System.Windows.Forms.LinkLabel();
             this.lblBackup = new System.Windows.Forms.Label();
             this.chkBackedUp = new System.Windows.Forms.CheckBox();
-            this.lblDownload = new System.Windows.Forms.Label();
+            this.lblDesignData = new System.Windows.Forms.Label();
             this.btnDownload = new System.Windows.Forms.Button();
             this.grpCheckVersion.SuspendLayout();
             this.grpDownload.SuspendLayout();
@@ -100,7 +100,7 @@ namespace CreaEnvChecker
             this.grpDownload.Controls.Add(this.lnkDesignBackup);
             this.grpDownload.Controls.Add(this.lblBackup);
             this.grpDownload.Controls.Add(this.chkBackedUp);
-            this.grpDownload.Controls.Add(this.lblDownload);
+            this.grpDownload.Controls.Add(this.lblDesignData);
             this.grpDownload.Controls.Add(this.btnDownload);
             this.grpDownload.Enabled = false;
             this.grpDownload.Location = new System.Drawing.Point(15, 100);
@@ -202,14 +202,14 @@ namespace CreaEnvChecker
             this.chkBackedUp.UseVisualStyleBackColor = true;
             this.chkBackedUp.CheckedChanged += new System.EventHandler(this.chkBackedUp_CheckedChanged);
             // 
-            // lblDownload
+            // lblDesignData
             // 
-            this.lblDownload.AutoSize = true;
-            this.lblDownload.Location = new System.Drawing.Point(21, 76);
-            this.lblDownload.Name = "lblDownload";
-            this.lblDownload.Size = new System.Drawing.Size(77, 12);
-            this.lblDownload.TabIndex = 0;
-            this.lblDownload.Text = "・デザインデータ";
+            this.lblDesignData.AutoSize = true;
+            this.lblDesignData.Location = new System.Drawing.Point(21, 76);
+            this.lblDesignData.Name = "lblDesignData";
+            this.lblDesignData.Size = new System.Drawing.Size(77, 12);
+            this.lblDesignData.TabIndex = 0;
+            this.lblDesignData.Text = "・デザインデータ";
             // 
             // btnDownload
             // 
